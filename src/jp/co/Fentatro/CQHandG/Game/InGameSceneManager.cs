@@ -58,6 +58,7 @@ namespace jp.co.Fentatro.CQHandG.Game
         protected override void Start()
         {
             base.Start();
+            ShowStage();
 
             cutinPanel.gameObject.SetActive(false);
         }
@@ -178,6 +179,7 @@ namespace jp.co.Fentatro.CQHandG.Game
             // The temporary model is destroyed before the new character is spawned, so both never
             // appear together.
             Destroy(lvupItem);
+            ShowStage();
             characterSpowner.SpownCharacter();
             onFinishEvolution.Invoke();
         }
@@ -377,6 +379,7 @@ namespace jp.co.Fentatro.CQHandG.Game
                 BonusManager.Instance.CloseBonusBanner();
                 // ターゲットを初期化
                 targetSpowner.Reset();
+                ShowStage();
                 // 経験値アイテム
                 ExpItemManager.Instance.Reset();
                 // 動作を許可

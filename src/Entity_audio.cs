@@ -1,0 +1,24 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Entity_audio : ScriptableObject
+{
+	public List<Sheet> sheets = new List<Sheet>();
+
+	[System.Serializable]
+	public class Sheet
+	{
+		public string name = string.Empty;
+		public List<Param> list = new List<Param>();
+	}
+
+	[System.Serializable]
+	public class Param
+	{
+		public int id;
+		public int type;
+		public string group;
+		public string clipname;
+		public string path;
+	}
+}

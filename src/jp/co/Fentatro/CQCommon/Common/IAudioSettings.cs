@@ -1,0 +1,7 @@
+namespace jp.co.Fentatro.CQCommon.Common
+{
+	public interface IAudioSettings
+	{
+		void Init();
+	}
+}

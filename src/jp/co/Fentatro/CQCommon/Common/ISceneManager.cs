@@ -1,0 +1,8 @@
+namespace jp.co.Fentatro.CQCommon.Common
+{
+	public interface ISceneManager
+	{
+		void Save();
+		void Load();
+	}
+}

@@ -1,0 +1,8 @@
+namespace jp.co.Fentatro.CQCommon.Game
+{
+	public enum MovieType
+	{
+		UnityAds,
+		UnityAds4BillingItem
+	}
+}
