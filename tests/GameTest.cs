@@ -72,7 +72,12 @@ namespace CQHandG.Tests
 			return Object.FindObjectOfType<InGameSceneManager>();
 		}
 
-		protected static void Do(string command) { Host.Execute(command); }
+		/// <summary>A host command; a tap must find its button on screen.</summary>
+		protected static void Do(string command)
+		{
+			if (command.StartsWith("tap ")) Assert.NotNull(Button(command.Substring(4)));
+			Host.Execute(command);
+		}
 		protected static void Wait(float seconds) { Host.Run(seconds); }
 
 		/// <summary>Frames until the condition holds (for answers from the publish-check server).</summary>
@@ -93,6 +98,20 @@ namespace CQHandG.Tests
 		{
 			GameLevelManager.Instance.AddExp(GameLevelManager.Instance.MaxExp);
 			Wait(12);
+		}
+
+		/// <summary>From level 1 on route A: up to level 5 and through the route choice.</summary>
+		protected static void ChooseRoute(string routeButton)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				LevelUp();
+				Do("tap CloseEvolutionInfo");
+			}
+			LevelUp();
+			Do("tap CloseStory");
+			Do("tap " + routeButton);
+			Do("tap CloseEvolutionInfo");
 		}
 	}
 }
