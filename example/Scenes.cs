@@ -216,6 +216,7 @@ namespace CQHandG.Example
 				return Enumerable.Range(0, count).Select(i => Sprite.Create(new Texture2D(750, 400) { name = name + i }, new Rect(0, 0, 750, 400), Vector2.zero)).ToArray();
 			}
 			cutinAnimation.SetField("simpleSprites", Frames("cutin_simple_", 3)).SetField("richSprites", Frames("cutin_rich_", 4))
+				.SetField("simpleLevelSprites", new List<CutoinAnimation.LevelSprites> { new CutoinAnimation.LevelSprites { level = 7, sprites = Frames("cutin_simple_lv7_", 3) } })
 				.SetField("richLevelSprites", new List<CutoinAnimation.LevelSprites> { new CutoinAnimation.LevelSprites { level = 7, sprites = Frames("cutin_rich_lv7_", 4) } });
 
 			var evolutionInfo = Obj("EvolutionInfo", ui).AddComponent<PopUpViewManager>();
