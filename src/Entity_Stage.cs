@@ -1,17 +1,5 @@
-using System.Collections.Generic;
-using UnityEngine;
-
-public class Entity_Stage : ScriptableObject
+public class Entity_Stage : MasterEntity<Entity_Stage.Param>
 {
-	public List<Sheet> sheets = new List<Sheet>();
-
-	[System.Serializable]
-	public class Sheet
-	{
-		public string name = string.Empty;
-		public List<Param> list = new List<Param>();
-	}
-
 	[System.Serializable]
 	public class Param
 	{
