@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using CQHandG.Example;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,7 +85,11 @@ namespace CQHandG.Tests
 		protected static void WaitFor(Func<bool> condition)
 		{
 			var clock = Stopwatch.StartNew();
-			while (!condition() && clock.Elapsed.TotalSeconds < 10) Engine.Tick();
+			while (!condition() && clock.Elapsed.TotalSeconds < 10)
+			{
+				Engine.Tick();
+				Thread.Sleep(2);
+			}
 			Assert.True(condition());
 		}
 

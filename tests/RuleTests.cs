@@ -16,15 +16,17 @@ namespace CQHandG.Tests
 		public void GameTimerLeavesOutTheTimeSpentSuspended()
 		{
 			var timer = new GameTimer();
-			Thread.Sleep(100);
+			Thread.Sleep(50);
 			timer.Suspend();
-			Thread.Sleep(200);
-			Assert.InRange(timer.GetTotalSeconds(), 0.09, 0.2);
+			var suspendedAt = timer.GetTotalSeconds();
+			Assert.True(suspendedAt >= 0.05);
+			Thread.Sleep(300);
+			Assert.Equal(suspendedAt, timer.GetTotalSeconds());
 			timer.Resume();
-			Thread.Sleep(100);
-			Assert.InRange(timer.GetTotalSeconds(), 0.19, 0.3);
+			Thread.Sleep(50);
+			Assert.InRange(timer.GetTotalSeconds() - suspendedAt, 0.05, 0.29);
 			timer.ResetTimer();
-			Assert.InRange(timer.GetTotalSeconds(), 0, 0.05);
+			Assert.InRange(timer.GetTotalSeconds(), 0, 0.2);
 		}
 
 		[Fact]

@@ -44,6 +44,8 @@ namespace CQHandG.Tests
 			Launch();
 			Load("Title");
 			Do("tap Screen");
+			Do("tap Screen");
+			Assert.Equal(2, Count(Log, "SFX se_start"));
 			Assert.Null(Find("Singletons/Overlay/OpeningMessage(Clone)"));
 			Wait(3);
 			Assert.Equal("InGame", Engine.ActiveScene);
