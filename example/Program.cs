@@ -70,10 +70,10 @@ namespace CQHandG.Example
 					else button.OnPointerClick(new PointerEventData());
 					break;
 				case "hold":
-					Scenes.Holds[w[1]].Key();
-					break;
 				case "release":
-					Scenes.Holds[w[1]].Value();
+					if (!Scenes.Holds.TryGetValue(w[1], out var press)) Console.WriteLine("no hold button " + w[1]);
+					else if (w[0] == "hold") press.Key();
+					else press.Value();
 					break;
 				case "drag":
 					Drag(Object.FindObjectsOfType<ScrollRect>().First(s => s.name == w[1]), float.Parse(w[2]), float.Parse(w[3]));

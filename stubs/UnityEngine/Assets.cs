@@ -220,8 +220,7 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public int renders { get; private set; }
-		public void Render() { renders++; }
+		public void Render() { }
 	}
 
 	public class Canvas : Behaviour

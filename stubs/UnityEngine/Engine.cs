@@ -74,12 +74,10 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			FlushDestroys();
 			var load = sceneLoads.FirstOrDefault(o => o.allowSceneActivation);
-			foreach (var op in sceneLoads) op.progress = 0.9f;
 			if (load != null)
 			{
 				sceneLoads.Remove(load);
 				ActivateScene(load.scene);
-				load.progress = 1f;
 				load.isDone = true;
 			}
 		}
@@ -345,7 +343,6 @@ namespace UnityEngine
 	{
 		internal string scene;
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -105,8 +105,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random();
-		public static void InitState(int seed) { random = new System.Random(seed); }
+		static readonly System.Random random = new System.Random();
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 	}
@@ -171,7 +170,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Read().ContainsKey(key); }
 		public static string GetString(string key, string defaultValue = "") { return Read().TryGetValue(key, out var v) ? v : defaultValue; }
-		public static int GetInt(string key, int defaultValue = 0) { return Read().TryGetValue(key, out var v) ? int.Parse(v) : defaultValue; }
 		public static void SetString(string key, string value) { Write(key, value); }
 		public static void SetInt(string key, int value) { Write(key, value.ToString()); }
 		public static void Save() { }
