@@ -57,7 +57,6 @@ namespace CQHandG.Tests
 		{
 			var scene = InGame();
 			var cutin = Cutin(scene);
-			GameLevelManager.Instance.SetField("nextLevelExp", new[] { 100, 100, 100, 100, 100 });
 			Do("tap LargeExpButton");
 			Assert.Equal("cutin_rich_0", cutin.GetComponent<CutoinAnimation>().image.sprite.name);
 			Assert.True(Button("SmallExpButton").interactable);

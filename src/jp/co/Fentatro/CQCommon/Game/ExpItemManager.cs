@@ -14,7 +14,7 @@ namespace jp.co.Fentatro.CQCommon.Game
 		private int smallExp = 10;
 
 		[SerializeField]
-		private int largeExp = 50;
+		private int largeExp = 20;
 
 		[SerializeField]
 		private int largeStartStock = 1;
