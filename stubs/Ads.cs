@@ -4,45 +4,39 @@ using System;
 using UnityEngine;
 using jp.co.Fentatro.CQCommon.Common;
 
-public class AndCController : MonoBehaviour
+public abstract class AdUnitStandIn : MonoBehaviour
 {
 	public string unitId;
+
+	protected abstract string Kind { get; }
 
 	public void Init()
 	{
 		unitId = MasterDataManager.Instance.Ads.GetId(name);
-		Debug.Log("Ads: interstitial " + name + " initialized, unit " + unitId);
+		Debug.Log("Ads: " + Kind + " " + name + " initialized, unit " + unitId);
 	}
 
-	public void Show() { Debug.Log("Ads: interstitial " + name + " shown"); }
+	public void Show() { Debug.Log("Ads: " + Kind + " " + name + " shown"); }
 }
 
-public class AMoAdController : MonoBehaviour
+public class AndCController : AdUnitStandIn
 {
-	public string unitId;
+	protected override string Kind { get { return "interstitial"; } }
+}
 
-	public void Init()
-	{
-		unitId = MasterDataManager.Instance.Ads.GetId(name);
-		Debug.Log("Ads: banner " + name + " initialized, unit " + unitId);
-	}
-
-	public void Show() { Debug.Log("Ads: banner " + name + " shown"); }
+public class AMoAdController : AdUnitStandIn
+{
+	protected override string Kind { get { return "banner"; } }
 }
 
 namespace Astro.Ads
 {
 	/// <summary>The movie here ends as soon as it starts.</summary>
-	public class UnityAdsPlayer : MonoBehaviour
+	public class UnityAdsPlayer : AdUnitStandIn
 	{
-		public string unitId;
 		public Action complete;
 
-		public void Init()
-		{
-			unitId = MasterDataManager.Instance.Ads.GetId(name);
-			Debug.Log("Ads: movie " + name + " initialized, unit " + unitId);
-		}
+		protected override string Kind { get { return "movie"; } }
 
 		public void video_start()
 		{

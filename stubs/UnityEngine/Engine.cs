@@ -31,17 +31,16 @@ namespace UnityEngine
 		{
 			var go = new GameObject(name, true);
 			go.builder = build;
-			Build(go, build);
+			Deferred(() => build(go));
 			return go;
 		}
 
-		/// <summary>Builds objects as a loaded scene would: fields first, then Awake/OnEnable for all.</summary>
-		public static void Build(GameObject go, Action<GameObject> build)
+		/// <summary>Builds objects as a scene or prefab file would: no messages until the caller refreshes them.</summary>
+		static void Deferred(Action build)
 		{
 			deferral++;
-			try { build(go); }
+			try { build(); }
 			finally { deferral--; }
-			if (deferral == 0) RefreshAll();
 		}
 
 		public static void Tick(int frames = 1)
@@ -84,13 +83,11 @@ namespace UnityEngine
 
 		internal static void ActivateScene(string name)
 		{
-			foreach (var go in objects.Where(o => o.transform.parent == null && !o.keep).ToArray()) DestroyNow(go);
+			foreach (var go in Roots().Where(o => !o.keep)) DestroyNow(go);
 			FlushDestroys();
 			ActiveScene = name;
 			Debug.Log("Scene loaded: " + name);
-			deferral++;
-			try { scenes[name](); }
-			finally { deferral--; }
+			Deferred(scenes[name]);
 			RefreshAll();
 		}
 
@@ -241,9 +238,7 @@ namespace UnityEngine
 			if (source.builder == null) throw new NotSupportedException("Instantiate needs a prefab: " + source.name);
 			var go = new GameObject(source.name + "(Clone)");
 			go.SetActive(false);
-			deferral++;
-			try { source.builder(go); }
-			finally { deferral--; }
+			Deferred(() => source.builder(go));
 			if (position.HasValue) go.transform.position = position.Value;
 			if (rotation.HasValue) go.transform.rotation = rotation.Value;
 			go.SetActive(source.activeSelf);
