@@ -56,11 +56,19 @@ namespace CQHandG.Tests
 			Assert.NotNull(Find("Characters/Hansel"));
 			Assert.NotNull(Find("Characters/Wizard"));
 			Assert.Null(Find("Characters/WizardLaugh"));
+			AssertEnemyOf(StoryRouteManager.Route.Route1);
 
 			Launch();
 			InGame();
 			ChooseRoute("Route2");
 			Assert.Equal(new[] { "WizardLaugh" }, Find("Characters").GetComponentsInChildren<CharaBase>().Select(c => c.name));
+			AssertEnemyOf(StoryRouteManager.Route.Route2);
+		}
+
+		static void AssertEnemyOf(StoryRouteManager.Route route)
+		{
+			Wait(6);
+			Assert.Contains(Holder("EnemyHolder").GetComponentsInChildren<TargetController>(), e => e.CollectionItem.Route == route);
 		}
 
 		[Fact]
