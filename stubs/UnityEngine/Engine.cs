@@ -209,7 +209,7 @@ namespace UnityEngine
 				go.transform.destroyed = true;
 				objects.Remove(go);
 			}
-			else if (o is Component c && !(c is Transform))
+			else if (o is Component c)
 			{
 				DestroyComponent(c);
 			}
@@ -348,7 +348,7 @@ namespace UnityEngine.SceneManagement
 	{
 		public static void LoadScene(string sceneName)
 		{
-			Engine.sceneLoads.Add(new AsyncOperation { scene = sceneName });
+			LoadSceneAsync(sceneName);
 		}
 
 		public static AsyncOperation LoadSceneAsync(string sceneName)
