@@ -51,8 +51,7 @@
          // ITweenからパスのノード情報を取得
          // ※PathNameがない場合はnull
          NodeData = iTweenPath.GetPath(pathname);     //パス名を指定
-         // If the path is not found, NodeData stays null and Update still calls PointOnPath with
-         // it.
+         // If the path is not found, NodeData stays null and Update leaves the position as it is.
          if (NodeData == null) { Debug.LogError("[NOT FOUND/null] path name '" + pathname + "'"); return false; }
      
          return true;
@@ -153,6 +152,7 @@
 	   }
       Watch_UI_Input();
 
+      if (NodeData == null) { return; }
       transform.position = iTween.PointOnPath(NodeData, PositionPercent);
       // Faces a point a little further along the path, so the object looks in the direction it
       // travels.

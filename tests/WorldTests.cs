@@ -124,6 +124,11 @@ namespace CQHandG.Tests
 			brazier.SetField("soulContainer", Field<GameObject>(Find("Brazier").GetComponent<BrazierController>(), "soulContainer"));
 			Engine.Tick();
 			Assert.Equal(0.5f, brazier.GetComponentInChildren<ParticleScaler>().Scale);
+			var first = Find("Brazier").GetComponent<BrazierController>();
+			first.DisEnabled();
+			Assert.False(soul.activeSelf);
+			first.Enabled();
+			Assert.True(soul.activeSelf);
 		}
 
 		[Fact]

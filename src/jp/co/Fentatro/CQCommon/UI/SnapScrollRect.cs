@@ -220,31 +220,33 @@ namespace jp.co.Fentatro.CQCommon.UI
 		}
 		
 		public bool ScrollHorizontal(bool isNext){
+			int index = hIndex;
 			if(isNext){
-				if(horizontalPages>hIndex+1){
-					hIndex++;
+				if(horizontalPages>index+1){
+					index++;
 				}
 			}else{
-				if( 1 <= hIndex){
-					hIndex--;
+				if( 1 <= index){
+					index--;
 				}
 			}
 			
-			return Scroll(hIndex,vIndex);
+			return Scroll(index,vIndex);
 		}
 
 		public bool ScrollVertical(bool isNext){
+			int index = vIndex;
 			if(isNext){
-				if(verticalPages>vIndex+1){
-					vIndex++;
+				if(verticalPages>index+1){
+					index++;
 				}
 			}else{
-				if( 1 <= vIndex){
-					vIndex--;				
+				if( 1 <= index){
+					index--;				
 				}
 			}
 			
-			return Scroll(hIndex,vIndex);
+			return Scroll(hIndex,index);
 		}
 		
 		void UpdateIndex(){

@@ -59,11 +59,11 @@ public class BrazierController : MonoBehaviour {
     }
 
     public void DisEnabled() {
-        soulContainer.SetActive (false);
+        _obj.SetActive (false);
     }
 
     public void Enabled() {
-        soulContainer.SetActive (true);
+        _obj.SetActive (true);
     }
 }
 }

@@ -98,8 +98,8 @@ namespace jp.co.Fentatro.CQHandG.Game
         }
 
         /// <summary>
-        /// The siblings are hidden again even though SpownCharacter already hid everyone, so
-        /// calling this method on its own gives the same result.
+        /// The siblings and the normal wizard are hidden again even though SpownCharacter already
+        /// hid everyone, so calling this method on its own gives the same result.
         /// </summary>
         public void SpownStage7()
         {
@@ -111,9 +111,9 @@ namespace jp.co.Fentatro.CQHandG.Game
             {
                 this.hanzelNormal.SetActive(false);
             }
-            if (this.wizardLaugh != null)
+            if (this.wizardNormal != null)
             {
-                this.wizardLaugh.SetActive(false);
+                this.wizardNormal.SetActive(false);
             }
             if (this.wizardLaugh != null)
             {

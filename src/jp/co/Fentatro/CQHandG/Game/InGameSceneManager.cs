@@ -176,6 +176,14 @@ namespace jp.co.Fentatro.CQHandG.Game
             UIManager.Instance.SetInteractable(UIManager.UIType.Main, true);
             SoundManager.SetVolumeMusic(1f);
             AudioManager.SetVolumeSFX(1f);
+            foreach (var rend in rends)
+            {
+                foreach (var material in rend.materials)
+                {
+                    Destroy(material);
+                }
+            }
+            Destroy(mat);
             // The temporary model is destroyed before the new character is spawned, so both never
             // appear together.
             Destroy(lvupItem);
