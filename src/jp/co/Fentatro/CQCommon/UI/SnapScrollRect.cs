@@ -178,8 +178,6 @@ namespace jp.co.Fentatro.CQCommon.UI
 						
 			isScrollControllActive = true;
 			
-			bool ret = false;
-			
 			int prevHIndex = hIndex;
 			int prevVIndex = vIndex;
 			
@@ -194,9 +192,7 @@ namespace jp.co.Fentatro.CQCommon.UI
 			targetPosition = GetSnapPosition();
 		
 			// True when either index changed.
-			ret = prevHIndex != hIndex || !(prevVIndex == vIndex);
-
-			return ret;
+			return prevHIndex != hIndex || prevVIndex != vIndex;
 		}
 		
 		/// <summary>
@@ -255,9 +251,8 @@ namespace jp.co.Fentatro.CQCommon.UI
 			
 			if (horizontal && horizontalPages > 0)
 			{
-				Vector2 vp = normalizedPosition;
 				// Nearest page to the position: with 3 pages, x 0.3 / 0.5 = 0.6 rounds to page 1.
-				currentHIndex = Mathf.RoundToInt(vp.x / hPerPage);
+				currentHIndex = Mathf.RoundToInt(normalizedPosition.x / hPerPage);
 				currentHIndex = Mathf.Clamp(currentHIndex, 0, horizontalPages - 1);
 				hIndex = currentHIndex;
 			}

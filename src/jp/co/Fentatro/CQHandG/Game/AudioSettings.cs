@@ -17,10 +17,8 @@ namespace jp.co.Fentatro.CQHandG.Game
             // Only the first sheet is read; a missing asset or one of another type leaves
             // audioData null and throws below.
             Entity_audio audioData = Resources.Load("MasterData/Sounds") as Entity_audio;
-            Entity_audio.Param param; 
-            foreach(var sheet in audioData.sheets[0].list)
+            foreach(var param in audioData.sheets[0].list)
             {
-                param = sheet;
                 // Rows whose type is neither TYPE_SFX nor TYPE_SOUND are skipped.
                 if (param.type == AudioManager.TYPE_SFX)
                 {

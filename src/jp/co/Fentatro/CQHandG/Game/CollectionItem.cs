@@ -38,8 +38,7 @@ public class CollectionItem : BaseCollectionItem
     {
         id = item.Id;
         level = item.Level;
-        StoryRouteManager.Route route = (StoryRouteManager.Route)item.Route;
-        this.route = route;
+        route = (StoryRouteManager.Route)item.Route;
         resourcePath = item.ResourcePath;
         name = item.Name;
         beforeStory = item.BeforeStory;

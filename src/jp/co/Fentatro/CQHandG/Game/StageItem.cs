@@ -19,8 +19,7 @@ namespace jp.co.Fentatro.CQHandG.Game
             this.level = item.Level;
             // The integer Route from the master row is cast straight to the enum and is not
             // checked against its range.
-            StoryRouteManager.Route route = (StoryRouteManager.Route)item.Route;
-            this.route = route;
+            this.route = (StoryRouteManager.Route)item.Route;
             this.resourcePath = item.ModelPath;
         }
 
