@@ -141,7 +141,7 @@ namespace CQHandG.Example
 			var enemyPoints = Obj("EnemySpownPositions", stage);
 			var levelUpPoint = Obj("LevelUpSpownPosition", stage);
 			levelUpPoint.transform.position = new Vector3(0, 0, 100);
-			spowner.SetField("levelUpCharacterSpownPosition", levelUpPoint.transform).SetField("enemySpownPositionHolder", enemyPoints)
+			spowner.SetField("levelUpCharacterSpownPosition", levelUpPoint.transform)
 				.SetField("enemySpownPositions", Points(enemyPoints, -4, 0, 4)).SetField("bonusSpownPositions", Points(Obj("BonusSpownPositions", stage), -2, 2))
 				.SetField("EnemyHolder", Obj("EnemyHolder", stage)).SetField("CharacterHolder", Obj("CharacterHolder", stage))
 				.SetField("CollectionField", Obj("CollectionField", stage)).SetField("BonusCharacterHolder", Obj("BonusCharacterHolder", stage));

@@ -12,9 +12,6 @@ namespace jp.co.Fentatro.CQCommon.Game
 		protected Transform levelUpCharacterSpownPosition;
 
 		[SerializeField]
-		protected GameObject enemySpownPositionHolder;
-
-		[SerializeField]
 		protected List<Transform> enemySpownPositions = new List<Transform>();
 
 		[SerializeField]

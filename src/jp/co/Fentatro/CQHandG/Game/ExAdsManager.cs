@@ -55,7 +55,7 @@ namespace jp.co.Fentatro.CQHandG.Game
 
 			string sceneName = this.GetType().FullName;
 			PlayDataManager playDataManager = SingletonMonoBehaviour<PlayDataManager>.Instance;
-			playDataManager.Save(this.GetType().FullName, new Dictionary<string, object>(){
+			playDataManager.Save(sceneName, new Dictionary<string, object>(){
 				{"adMoviePlayTimer", adMoviePlayTimer}
 			});
 		}	

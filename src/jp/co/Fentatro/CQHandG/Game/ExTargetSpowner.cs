@@ -112,8 +112,6 @@ namespace jp.co.Fentatro.CQHandG.Game
 
             BaseCollectionItem collectionItem =  SingletonMonoBehaviour<CollectItemManager>.Instance.GetSpownableEnemy();
 
-            Vector3 floatingPos = new Vector3(enemySpownPositionHolder.transform.position.x, enemySpownPositionHolder.transform.position.y + 300f, enemySpownPositionHolder.transform.position.z);
-
             Vector3 spownPosition = GetSpownPosition(enemySpownPositions);
 
             // Arguments mean not collected (zombie state), NavMesh on, world position kept,

@@ -33,9 +33,6 @@ namespace jp.co.Fentatro.CQHandG.Game
         {
             this.AllCharacterHidden();
 
-            // Level is read but nothing uses it; the route alone decides who is shown.
-            int level = SingletonMonoBehaviour<GameLevelManager>.Instance.Level;
-
             // Route1 shows the siblings with the normal wizard, Route2 only the laughing wizard,
             // and any other route only the siblings.
             if (route == StoryRouteManager.Route.Route1)
