@@ -88,7 +88,7 @@ public abstract class CharaBase : TargetController
         // 名称確認
         if (model_name.Equals(string.Empty) == true) { Debug.LogError("Please set model name!"); }
         // アニメ名称確認
-        if (MotionName.Length != 4) { Debug.LogError("Please set MotionName!"); }
+        if (MotionName.Length != (int)STATE.MAX) { Debug.LogError("Please set MotionName!"); }
 
         // コンポーネント取得
         animator = this.GetComponent<Animator>();

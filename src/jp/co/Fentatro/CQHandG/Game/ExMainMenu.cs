@@ -36,10 +36,9 @@ namespace jp.co.Fentatro.CQHandG.Game
             if (triggerAdInterval > 0)
             {
                 triggerAd.GetComponent<Button>().interactable = false;
-                // Integer division and modulo already yield whole numbers, so the floor and ceil
-                // calls change nothing: 125 seconds shows as "02" and "05".
-                string min = string.Format("{0:D2}", Mathf.FloorToInt( triggerAdInterval / 60) );
-                string sec = string.Format("{0:D2}", Mathf.CeilToInt( triggerAdInterval % 60) );
+                // 125 seconds shows as "02" and "05".
+                string min = string.Format("{0:D2}", triggerAdInterval / 60);
+                string sec = string.Format("{0:D2}", triggerAdInterval % 60);
                 string text = SingletonMonoBehaviour<MasterDataManager>.Instance.Language.getText("after_ad_movie_play");
                 triggerAdTime.GetComponentInChildren<Text>().text = string.Format(text, min, sec);
             }
