@@ -89,8 +89,6 @@
    /// </summary>
    void Watch_UI_Input()
    {
-      const bool isIncrease = true;
-
       bool cmd_Increase = false;    // 増える操作がされたかどうか
       bool cmd_Decrease = false;    // 減る操作がされたかどうか
 
@@ -113,8 +111,8 @@
       float Acc_x = Input.acceleration.x;
       // Tilt beyond ±0.2 on x also drives the position: tilting left moves forward, tilting right
       // moves back.
-      if      (Acc_x < -0.2f) {cmd_Increase |= isIncrease;}
-      else if (Acc_x >  0.2f) {cmd_Decrease |= isIncrease;}
+      if      (Acc_x < -0.2f) {cmd_Increase = true;}
+      else if (Acc_x >  0.2f) {cmd_Decrease = true;}
 
       //=========================================================
       // 実際に動かす
